@@ -10,10 +10,10 @@ namespace OXDiscovery.CLI
 
         static void Main(string[] args)
         {
-            // Arguments are read from index 1, so the first argument is skipped; with two or fewer
+            // Arguments are read from index 0; to missing
             // arguments the defaults apply.
-            string serviceName = args.Length > 1 ? args[1] : "uadevice";
-            string domainName = args.Length > 2 ? args[2] : "_hw2015";
+            string serviceName = args.Length > 0 ? args[0] : "uadevice";
+            string domainName = args.Length > 1 ? args[1] : "_hw2015";
             discovery = new Discovery(serviceName, "tcp", "local", domainName);
             discovery.onEnumerationCompleted(EnumerationCompleted);
             discovery.onAdded(Added);
